@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Objective : MonoBehaviour {
+
+    public string Title;
+    public string Description; 
+}

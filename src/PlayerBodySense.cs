@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class PlayerBodySense : MonoBehaviour {
+
+    void OnTriggerEnter(Collider other)
+    {
+        
+        GameModel.getInstance().PlayerCollided(other);
+    }
+	void OnCollisionEnter(Collision other) {
+    }
+}
