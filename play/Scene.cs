@@ -115,6 +115,7 @@ public static class Scene
         GameObject made = new GameObject(name);
         made.transform.parent = parent?.transform;
         made.transform.localPosition = at;
+        made.transform.localRotation = Quaternion.identity;
         return made;
     }
 

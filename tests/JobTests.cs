@@ -264,6 +264,7 @@ public class JobTests : GameTest
         Assert.Contains("segments=Segment0 ", printed);
         printed = Play("wait 0.3");
         Assert.Contains("CaveBreakAfterEffectAudio plays", printed);
+        Assert.Contains("heading=180 ", printed);
         Assert.Contains("segments=Segment2 ", printed);
         Assert.Equal(Scene.SegmentLength, Player.x, 1);
     }

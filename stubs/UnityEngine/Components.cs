@@ -1,5 +1,6 @@
 // Stand-in for Unity 4's UnityEngine (not Unity's code): the components the game's scripts use, which
-// hold their values and draw nothing, and the immediate-mode GUI, which records each control drawn.
+// hold their values and draw nothing (sounds and animations print what plays), and the immediate-mode
+// GUI, which records each control drawn.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -57,6 +58,7 @@ namespace UnityEngine
             if (mode == QueueMode.PlayNow)
             {
                 playing = animation;
+                Console.WriteLine(name + " animates " + animation);
             }
         }
 
