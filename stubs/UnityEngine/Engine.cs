@@ -315,7 +315,7 @@ namespace UnityEngine
 
     public enum NetworkReachability
     {
-        NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork
+        NotReachable, ReachableViaLocalAreaNetwork
     }
 
     public static class Application
