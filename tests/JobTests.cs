@@ -55,8 +55,7 @@ public class JobTests : GameTest
         Assert.InRange(Player.y, 3.5f, 3.7f);
         Play("wait 4");
         Assert.InRange(Player.y, .8f, .9f);
-        Play("key S");
-        Assert.True(Model.PlayerGraphics.animation.IsPlaying("Down 2"));
+        Assert.Contains("PlayerGraphics animates Down 2", Play("key S"));
     }
 
     [Fact]

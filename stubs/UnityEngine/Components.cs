@@ -51,20 +51,12 @@ namespace UnityEngine
 
     public class Animation : Component
     {
-        string playing;
-
         public void CrossFadeQueued(string animation, float fadeLength, QueueMode mode)
         {
             if (mode == QueueMode.PlayNow)
             {
-                playing = animation;
                 Console.WriteLine(name + " animates " + animation);
             }
-        }
-
-        public bool IsPlaying(string animation)
-        {
-            return playing == animation;
         }
     }
 
