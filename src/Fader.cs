@@ -68,7 +68,9 @@ public class Fader : MonoBehaviour {
     {
         if (Darkness > 0)
         {
+            GUI.color = new Color(1, 1, 1, Darkness);
             GUI.Box(new Rect(0, 0, GUIModel.originalWidth, GUIModel.originalHeight), string.Empty, "BlackBox");
+            GUI.color = Color.white;
         }
     }
 }

@@ -124,12 +124,12 @@ public class GUIModel : MonoBehaviour {
 		//Only one instance of GUI manager should be there
 		if(!uniqueInstance){
 			uniqueInstance= GameObject.FindObjectOfType(typeof(GUIModel)) as GUIModel;
-			DontDestroyOnLoad(uniqueInstance);
 			if(!uniqueInstance){
 				GameObject g=new GameObject();
 				g.name="Player";
 				uniqueInstance=g.AddComponent(typeof(GUIModel)) as GUIModel;				
 			}
+			DontDestroyOnLoad(uniqueInstance);
 		}
 		
 		return uniqueInstance;
@@ -256,17 +256,18 @@ public class GUIModel : MonoBehaviour {
                 if (GUI.Button(new Rect(100, 685, 506, 214), string.Empty, "SaveMeButton"))
                 {
                     PlayClickAudio();
-                    if (GameHistory.getInstance().TotalCoins + GameHistory.getInstance().NumberOfCoinCollected > saveMeCost)
+                    if (GameHistory.getInstance().TotalCoins + GameHistory.getInstance().NumberOfCoinCollected >= saveMeCost)
                     {
                         GameModel.getInstance().StartGame(GameModel.getInstance().CurrentSegmentId);
                         GUIModel.getInstance().StartGame();
                         GameHistory.getInstance().TotalCoins = GameHistory.getInstance().NumberOfCoinCollected + GameHistory.getInstance().TotalCoins - saveMeCost;
+                        GameHistory.getInstance().NumberOfCoinCollected = 0;
                         iTween.StopByName("saveMebuttonSize");
                     }
                 }
 
                 //Show sufficient coin to play dialog, if player doesn't have sufficient coins to play
-                if (GameHistory.getInstance().TotalCoins < saveMeCost)
+                if (GameHistory.getInstance().TotalCoins + GameHistory.getInstance().NumberOfCoinCollected < saveMeCost)
                 {
                     GUI.Box(new Rect(430, 885, 245, 121), string.Empty, "DontHaveSufficientCoin");
                 }

@@ -101,13 +101,13 @@ public class GameModel : MonoBehaviour
         if (!uniqueInstance)
         {
             uniqueInstance = FindObjectOfType(typeof(GameModel)) as GameModel;
-            DontDestroyOnLoad(uniqueInstance);
             if (!uniqueInstance)
             {
                 GameObject container = new GameObject();
                 container.name = "Player";
                 uniqueInstance = container.AddComponent(typeof(GameModel)) as GameModel;
             }
+            DontDestroyOnLoad(uniqueInstance);
         }
         return uniqueInstance;
     }
@@ -273,7 +273,7 @@ public class GameModel : MonoBehaviour
                 distance = Vector3.Distance(RayCastPosition.position, hit.point);
                 
             }
-            if (distance < NearestDistance)
+            if (RayHit && distance < NearestDistance)
             {
                 NearestDistance = distance;
             }
@@ -303,7 +303,7 @@ public class GameModel : MonoBehaviour
                 distance = Vector3.Distance(RayCastPosition.position, hit.point);
 
             }
-            if (distance < NearestDistance)
+            if (RayHit && distance < NearestDistance)
             {
                 NearestDistance = distance;
                 YPosition = hit.point.y;
@@ -389,15 +389,15 @@ public class GameModel : MonoBehaviour
                     {
                         ActionForSwipe(Direction.TAP);
                     }
-                    if (Input.GetKey(KeyCode.W))
+                    if (Input.GetKeyDown(KeyCode.W))
                     {
                         ActionForSwipe(Direction.UP);
                     }
-                    if (Input.GetKey(KeyCode.S))
+                    if (Input.GetKeyDown(KeyCode.S))
                     {
                         ActionForSwipe(Direction.DOWN);
                     }
-                    if (Input.GetKey(KeyCode.Q))
+                    if (Input.GetKeyDown(KeyCode.Q))
                     {
                         ActionForSwipe(Direction.LEFT);
                         if (SwipeActivated)
@@ -405,7 +405,7 @@ public class GameModel : MonoBehaviour
                             SwipeAudio.audio.Play();
                         }
                     }
-                    if (Input.GetKey(KeyCode.E))
+                    if (Input.GetKeyDown(KeyCode.E))
                     {
                         ActionForSwipe(Direction.RIGHT);
                         if (SwipeActivated)
@@ -668,6 +668,7 @@ public class GameModel : MonoBehaviour
     {
 
         NoGravity = false;
+        ActivateGravity();
         flyingWithBird = false;
         ScaterBoardAudioLoopAudio.audio.Stop();
         SkateSparking.enableEmission = false;
@@ -677,7 +678,6 @@ public class GameModel : MonoBehaviour
         getInstance().MagnetContinuousMusic.audio.Stop();
         IsPowerIncreasing = true;
         PowerProgressPercentage = 0;
-        ActivateGravity();
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
 

@@ -142,11 +142,13 @@ public class JobTests : GameTest
     public void SaveMeGoesOnWithEnoughCoinsElseTheScoreScreenFollows()
     {
         Restart("TotalCoins=30");
-        Crash();
-        Play("tap 350 790");
+        Play("tap 400 1000", "wait 4", "put GoldCoin", "put Obstacle", "tap 350 790");
         Assert.Equal(GUIModel.ScreenList.GAME_PLAY, Gui.CurrentScreen);
-        Assert.Equal(20, History.TotalCoins);
+        Assert.Equal(21, History.TotalCoins);
         Assert.Equal(PlAYER_STATE.ONGROUND, Model.CurrentState);
+        // The coin taken before the save-me is counted once at the end
+        Play("wait 4", "put Obstacle", "wait 2.5");
+        Assert.Equal(21, History.TotalCoins);
         Restart();
         Crash();
         Play("tap 350 790");

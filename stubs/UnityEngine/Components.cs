@@ -104,12 +104,13 @@ namespace UnityEngine
     }
 
     /// <summary>A GUI control drawn in a frame, with its rectangle on the screen.</summary>
-    public record Control(string Kind, string Text, string Style, Rect Rect)
+    public record Control(string Kind, string Text, string Style, Rect Rect, float Alpha)
     {
         public override string ToString()
         {
-            return string.Format(CultureInfo.InvariantCulture, "{0} \"{1}\" {2} ({3:0},{4:0},{5:0},{6:0})",
-                Kind, Text.Replace("\n", "\\n"), Style, Rect.x, Rect.y, Rect.width, Rect.height);
+            return string.Format(CultureInfo.InvariantCulture, "{0} \"{1}\" {2} ({3:0},{4:0},{5:0},{6:0}){7}",
+                Kind, Text.Replace("\n", "\\n"), Style, Rect.x, Rect.y, Rect.width, Rect.height,
+                Alpha < 1 ? string.Format(CultureInfo.InvariantCulture, " alpha {0:0.00}", Alpha) : "");
         }
     }
 
@@ -121,6 +122,8 @@ namespace UnityEngine
         static readonly Stack<Vector2> groups = new Stack<Vector2>();
 
         public static GUISkin skin { get; set; }
+
+        public static Color color { get; set; } = Color.white;
 
         public static Matrix4x4 matrix { get; set; } = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, Vector3.one);
 
@@ -140,7 +143,7 @@ namespace UnityEngine
             Vector2 offset = groups.Count > 0 ? groups.Peek() : new Vector2(0, 0);
             Vector3 t = matrix.translation, s = matrix.scale;
             var onScreen = new Rect((offset.x + position.x) * s.x + t.x, (offset.y + position.y) * s.y + t.y, position.width * s.x, position.height * s.y);
-            controls.Add(new Control(kind, text, style, onScreen));
+            controls.Add(new Control(kind, text, style, onScreen, color.a));
             return onScreen;
         }
 
