@@ -202,7 +202,7 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public static Color white => new Color(1, 1, 1, 1);
+        public static Color white { get { return new Color(1, 1, 1, 1); } }
     }
 
     public struct Ray
